@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace DentedPixel {
+	/// <summary>
+	/// Empty class that declares no fields or methods.
+	/// </summary>
+	public class LeanDummy {
+	}
+}
