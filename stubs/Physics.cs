@@ -52,6 +52,7 @@ namespace UnityEngine
     public static class Physics2D
     {
         public static Vector2 gravity = new Vector2(0, -9.81f);
+        const float Skin = 0.05f;
         static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
         internal static void Clear() => touching.Clear();
@@ -67,15 +68,17 @@ namespace UnityEngine
             {
                 var before = body.transform.position;
                 if (!body.isKinematic) body.velocity += gravity * body.gravityScale * dt;
-                if (body.velocity.x == 0 && body.velocity.y == 0) continue;
-                body.transform.position = before + (Vector3)(body.velocity * dt);
+                bool moved = body.velocity.x != 0 || body.velocity.y != 0;
+                if (moved) body.transform.position = before + (Vector3)(body.velocity * dt);
                 if (body.isKinematic) continue;
                 bool blocked = false;
                 foreach (var (c, _) in colliders.Where(x => x.rb == body && !x.c.isTrigger))
-                    foreach (var wall in solidStatic.Where(w => Overlap(c, w)))
+                    foreach (var wall in solidStatic)
                     {
-                        now.Add(Key(c, wall));
-                        blocked = true;
+                        var key = Key(c, wall);
+                        if (moved && Overlap(c, wall)) { now.Add(key); blocked = true; }
+                        // A body resting against a wall stays in contact while within the skin.
+                        else if (touching.Contains(key) && Overlap(c, wall, Skin)) now.Add(key);
                     }
                 if (blocked)
                 {
@@ -116,21 +119,21 @@ namespace UnityEngine
             }
         }
 
-        // Axis-aligned shapes scaled by the collider's own transform.
-        static bool Overlap(Collider2D a, Collider2D b)
+        // Axis-aligned shapes scaled by the collider's own transform, each grown by the margin.
+        static bool Overlap(Collider2D a, Collider2D b, float margin = 0)
         {
-            if (a is CircleCollider2D && !(b is CircleCollider2D)) return Overlap(b, a);
+            if (a is CircleCollider2D && !(b is CircleCollider2D)) return Overlap(b, a, margin);
             Vector2 pa = a.transform.position, pb = b.transform.position;
             if (a is CircleCollider2D ca && b is CircleCollider2D cb)
-                return Vector2.Distance(pa, pb) < Radius(ca) + Radius(cb);
+                return Vector2.Distance(pa, pb) < Radius(ca) + Radius(cb) + margin;
             var ha = Half(a);
             if (b is CircleCollider2D circle)
             {
                 var nearest = new Vector2(Mathf.Clamp(pb.x, pa.x - ha.x, pa.x + ha.x), Mathf.Clamp(pb.y, pa.y - ha.y, pa.y + ha.y));
-                return Vector2.Distance(nearest, pb) < Radius(circle);
+                return Vector2.Distance(nearest, pb) < Radius(circle) + margin;
             }
             var hb = Half(b);
-            return Mathf.Abs(pa.x - pb.x) < ha.x + hb.x && Mathf.Abs(pa.y - pb.y) < ha.y + hb.y;
+            return Mathf.Abs(pa.x - pb.x) < ha.x + hb.x + margin && Mathf.Abs(pa.y - pb.y) < ha.y + hb.y + margin;
         }
 
         static float Radius(CircleCollider2D c)
