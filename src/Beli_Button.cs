@@ -44,8 +44,8 @@ public class Beli_Button : MonoBehaviour
             Kumpulan_Level.transform.GetChild(level).GetComponent<Image>().color = new Color32(255, 255, 255, 255);
             level++;
 
-            // When levels remain, this shows the price just paid, not the next one.
-            Kumpulan_Level.transform.parent.Find("Harga").GetComponent<Text>().text = (level >= maxLevel) ? "Kehabisan" : _harga.ToString() + "$";
+            // When levels remain, this shows the price of the next level.
+            Kumpulan_Level.transform.parent.Find("Harga").GetComponent<Text>().text = (level >= maxLevel) ? "Kehabisan" : gm.StatusLevel[Beli_apa].Harga[level].ToString() + "$";
             Kumpulan_Level.transform.parent.Find("Habis").gameObject.SetActive((level >= maxLevel) ? true : false);
             cm.NganuShake(0.2f, 0.1f, 1f);
 
@@ -94,7 +94,7 @@ public class Beli_Button : MonoBehaviour
             {
                 Apakahbelibarangini = Beli_Tanpa_level(Beli_apa);
             }
-            else if (Beli_apa == " Uang Bonus" && !gm.StatusTanpaLevel[Beli_apa].SudahBeli)
+            else if (Beli_apa == "Uang Bonus" && !gm.StatusTanpaLevel[Beli_apa].SudahBeli)
             {
                 Apakahbelibarangini = Beli_Tanpa_level(Beli_apa);
             }
@@ -120,7 +120,7 @@ public class Beli_Button : MonoBehaviour
         if (gm.UANG >= Harga)
         {
             gm.UANG -= Harga;
-            Kumpulan_Level.transform.parent.Find("Harga").GetComponent<Text>().text = "Kebahasin";
+            Kumpulan_Level.transform.parent.Find("Harga").GetComponent<Text>().text = "Kehabisan";
             Kumpulan_Level.transform.parent.Find("Habis").gameObject.SetActive(true);
 
             gm.StatusTanpaLevel[NamaBarang].SudahBeli = true;
