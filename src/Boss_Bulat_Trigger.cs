@@ -119,9 +119,9 @@ public class Boss_Bulat_Trigger : MonoBehaviour
             if (Boleh_ganti_abilities && Sudah_story && !gm.Apakah_Mati)
             {
                 Boleh_ganti_abilities = false;
-                // Random.Range with int arguments excludes the upper bound, so Range(0, 0) returns
-                // 0 and only the spike ability is picked.
-                switch (Random.Range(0, 0))
+                // Random.Range with int arguments excludes the upper bound, so Range(0, 3) picks one
+                // of the three abilities.
+                switch (Random.Range(0, 3))
                 {
                     case 0:
                         StartCoroutine(Ganti_Keberduri());
