@@ -71,9 +71,9 @@ public class Musuh : MonoBehaviour
         // Kenak_waktu_timestop.
         if(!gm.TimeStop)
         {
-            // Without "Anti duri" a thorny enemy kills the player, and the return skips score,
-            // effects and destruction.
-            if(berduri == true) { if (!gm.StatusTanpaLevel["Anti duri"].SudahBeli) { gm.Matikan_Player(); return; } }
+            // Without "Anti duri" bought or a boost running (Ada_beli_Anti_duri) a thorny enemy kills
+            // the player, and the return skips score, effects and destruction.
+            if(berduri == true) { if (!gm.StatusTanpaLevel["Anti duri"].SudahBeli && !gm.Ada_beli_Anti_duri) { gm.Matikan_Player(); return; } }
 
             if (this.ungu == true) 
             {

@@ -152,8 +152,9 @@ public class Rudal_Script : MonoBehaviour
         }
         else
         {
-            // Without a boost, an enemy rocket hitting the player kills them.
-            if (collision.tag == "Player" && !Boost_Button.LagiBoost) { gm.Matikan_Player(); }
+            // Without a boost, an enemy rocket hitting the player kills them; a boosting player is
+            // left alone.
+            if (collision.tag == "Player") { if (!Boost_Button.LagiBoost) { gm.Matikan_Player(); } }
             else if(collision.tag != "Gound" && collision.tag != "Boss") { Destroy(collision.gameObject); }
         }
 
