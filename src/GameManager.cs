@@ -816,7 +816,8 @@ public class GameManager : MonoBehaviour
                     rb_pemain.isKinematic = false;
                     // Hasil_Tambah_darah already includes the shop discount.
                     kurang_time = 0.06f + Hasil_Tambah_darah;
-                    BalikNormal();
+                    // An Escape pause from Lakukan_Projectile this frame is kept.
+                    if (!PauseGame) BalikNormal();
 
                     // The player is squashed when fast and eased back below 15. Between 15 and 20
                     // the current scale is kept.
