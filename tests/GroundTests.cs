@@ -29,11 +29,13 @@ public class GroundTests : Play
     public void DuringTimeStopLavaCountsAsGround()
     {
         StartGame(("TimeStop", 1));
-        Run("click timestop", "wait 61");
+        Run("click timestop", "wait 120");
         Assert.True(Gm.TimeStop);
         Launch(146, -73);
         Run("wait 90");
         Assert.False(Gm.Apakah_Mati);
         Assert.True(Player.GetComponent<Pergerakan_Pemain>().Ada_diTanah);
+        // On or beside the lava, within the contact skin.
+        Assert.InRange(Player.transform.position.x, -15.6f, -8.4f);
     }
 }
