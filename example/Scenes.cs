@@ -14,7 +14,7 @@ using UnityEngine.UI;
 public static class Scenes
 {
     /// <summary>What `show` reports besides the texts, set by the scene that was built last.</summary>
-    public static Transform HealthBar, Player;
+    public static Transform HealthBar, Player, BossBar;
 
     public static void Register()
     {
@@ -89,7 +89,7 @@ public static class Scenes
 
     static void Menu()
     {
-        HealthBar = Player = null;
+        HealthBar = Player = BossBar = null;
         MainCamera();
         EventSystemObject();
         var gm = Make("GameManager").AddComponent<GameManager>();
@@ -129,7 +129,7 @@ public static class Scenes
         Clickable("Plus", canvas.transform, () => test.TambahinScore(10));
         Clickable("Minus", canvas.transform, () => test.KuranginScore(10));
         HealthBar = bar.transform;
-        Player = null;
+        Player = BossBar = null;
     }
 
     static GameObject Prefab(string name, Transform parent = null, string tag = "Untagged")
@@ -404,5 +404,6 @@ public static class Scenes
 
         HealthBar = health.transform;
         Player = player.transform;
+        BossBar = fight.Darah_board.transform;
     }
 }
