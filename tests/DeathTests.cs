@@ -5,9 +5,7 @@ public class DeathTests : Play
 {
     void HitOneEnemyThenDieInLava()
     {
-        var enemy = Place(0, 0, 2.5f);
-        Launch(0, -100);
-        WaitFor(() => enemy == null, 60);
+        LaunchInto(0);
         Run("wait 90");
         Launch(146, -73);
         WaitFor(() => Gm.Apakah_Mati, 90);

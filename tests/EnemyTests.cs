@@ -7,9 +7,7 @@ public class EnemyTests : Play
     public void HittingAnEnemyScoresComboTimesValuePaysHealsAndTheComboTextFallsBack()
     {
         StartGame();
-        var enemy = Place(0, 0, 2.5f);
-        Launch(0, -100);
-        WaitFor(() => enemy == null, 60);
+        LaunchInto(0);
 
         var shown = Show();
         Assert.Contains("Score: SCORE: 200", shown);
@@ -40,9 +38,7 @@ public class EnemyTests : Play
     public void UangBonusDoublesTheComboPartAndACoinPaysTwoHundredTimesHalfTheCombo()
     {
         StartGame(("Uang Bonus", 1));
-        var coin = Place(5, 0, 2.5f);
-        Launch(0, -100);
-        WaitFor(() => coin == null, 60);
+        LaunchInto(5);
         Assert.Equal(50 + 20 * 2 + 200, Gm.UANG);
     }
 
@@ -63,9 +59,7 @@ public class EnemyTests : Play
     public void AHealerRestoresTheWholeBar()
     {
         StartGame();
-        var healer = Place(3, 0, 2.5f);
-        Launch(0, -100);
-        WaitFor(() => healer == null, 60);
+        LaunchInto(3);
         Assert.Equal(100, Gm.berapaHp);
     }
 
@@ -73,9 +67,7 @@ public class EnemyTests : Play
     public void ABlackEnemyTakesTheWholeBarAndStopsThePlayer()
     {
         StartGame();
-        var black = Place(7, 0, 2.5f);
-        Launch(0, -100);
-        WaitFor(() => black == null, 60);
+        LaunchInto(7);
         Assert.Equal(0, Gm.berapaHp);
         Assert.Equal(Vector2.zero, Player.GetComponent<Rigidbody2D>().velocity);
     }

@@ -15,9 +15,7 @@ public class HudTests : Play
         Assert.Contains("health bar: 1.00", shown);
 
         var camera = Find<Camera_Movement>();
-        var enemy = Place(0, 0, 2.5f);
-        Launch(0, -100);
-        WaitFor(() => enemy == null, 60);
+        LaunchInto(0);
         Run("wait 1");
         Assert.True((bool)typeof(Camera_Movement).GetField("Lagi_shake", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(camera));
 

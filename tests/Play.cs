@@ -63,6 +63,14 @@ public abstract class Play
         return enemy.GetComponent<Musuh>();
     }
 
+    /// <summary>Places an enemy of the kind just above the player and launches up into it.</summary>
+    protected void LaunchInto(int kind)
+    {
+        var enemy = Place(kind, 0, 2.5f);
+        Launch(0, -100);
+        WaitFor(() => enemy == null, 60);
+    }
+
     /// <summary>Runs frames until the condition holds, at most the given number.</summary>
     protected void WaitFor(System.Func<bool> condition, int frames)
     {
