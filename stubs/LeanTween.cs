@@ -8,7 +8,6 @@ using UnityEngine;
 public class LTDescr
 {
     internal GameObject target;
-    internal Func<Vector3> get;
     internal Action<Vector3> set;
     internal Vector3 from, to;
     internal float time, elapsed;
@@ -40,7 +39,7 @@ public static class LeanTween
 
     static LTDescr Add(GameObject target, Func<Vector3> get, Action<Vector3> set, Vector3 to, float time)
     {
-        var tween = new LTDescr { target = target, get = get, set = set, from = get(), to = to, time = time };
+        var tween = new LTDescr { target = target, set = set, from = get(), to = to, time = time };
         Runner.tweens.Add(tween);
         return tween;
     }

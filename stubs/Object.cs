@@ -94,10 +94,8 @@ namespace UnityEngine
             return c;
         }
 
-        public static GameObject Find(string name)
-            => EngineLoop.Objects.FirstOrDefault(o => o.name == name && !o.destroyed && o.activeInHierarchy);
-        public static GameObject FindGameObjectWithTag(string tag)
-            => EngineLoop.Objects.FirstOrDefault(o => o.tag == tag && !o.destroyed && o.activeInHierarchy);
+        public static GameObject Find(string name) => EngineLoop.ActiveObjects.FirstOrDefault(o => o.name == name);
+        public static GameObject FindGameObjectWithTag(string tag) => EngineLoop.ActiveObjects.FirstOrDefault(o => o.tag == tag);
     }
 
     public class Component : Object
