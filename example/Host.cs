@@ -96,6 +96,7 @@ public sealed class Host
             output.WriteLine("player: position {0} velocity {1}", (Vector2)Scenes.Player.position, rb.velocity);
         }
         var cam = Camera.main;
+        output.WriteLine("camera: position {0}", (Vector2)cam.transform.position);
         if (Scenes.BossBar != null && Scenes.BossBar.gameObject.activeInHierarchy && Mathf.Abs(Scenes.BossBar.position.x - cam.transform.position.x) < cam.orthographicSize * Camera.ScreenWidth / Camera.ScreenHeight)
             output.WriteLine("boss bar: {0}", Scenes.BossBar.localScale.x.ToString("F2", CultureInfo.InvariantCulture));
         output.WriteLine("timeScale: {0}", Time.timeScale.ToString(CultureInfo.InvariantCulture));

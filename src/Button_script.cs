@@ -97,8 +97,8 @@ public class Button_script : MonoBehaviour
         {
             gm.BalikNormal();
             audioSource.Play();
-            // Re-applies the stored velocity as an impulse after unpausing, so the player's
-            // momentum is added on top of its current velocity.
+            // The player is still kinematic from the paused frames, so this impulse adds nothing
+            // and the player goes on at the velocity it had.
             GameManager.rb_pemain.AddForce(GameManager.rb_pemain.velocity, ForceMode2D.Impulse);
             GameManager.PauseGame = false;
             GameManager.apakah_tekan = false;

@@ -16,8 +16,11 @@ namespace UnityEngine
         public float gravityScale = 1f;
         public float mass = 1f;
 
+        /// <summary>A kinematic body takes no force.</summary>
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
-            => velocity += mode == ForceMode2D.Impulse ? force / mass : force / mass * Time.fixedDeltaTime;
+        {
+            if (!isKinematic) velocity += mode == ForceMode2D.Impulse ? force / mass : force / mass * Time.fixedDeltaTime;
+        }
     }
 
     public class Collider2D : Behaviour
@@ -63,6 +66,7 @@ namespace UnityEngine
             var colliders = EngineLoop.FindAll<Collider2D>().Where(c => c.enabled).Select(c => (c, rb: c.attachedRigidbody)).ToList();
             var solidStatic = colliders.Where(x => x.rb == null && !x.c.isTrigger).Select(x => x.c).ToList();
             var now = new HashSet<(Collider2D, Collider2D)>();
+            var stopped = new List<Rigidbody2D>();
 
             foreach (var body in bodies)
             {
@@ -83,7 +87,7 @@ namespace UnityEngine
                 if (blocked)
                 {
                     body.transform.position = before;
-                    body.velocity = Vector2.zero;
+                    stopped.Add(body);
                 }
             }
 
@@ -100,6 +104,8 @@ namespace UnityEngine
             var exited = touching.Where(p => !now.Contains(p) && Object.Alive(p.Item1) && Object.Alive(p.Item2)).ToList();
             touching = now;
             foreach (var (a, b) in entered) Tell(a, b, "Enter");
+            // The Enter handlers read the impact speed; only then does the blocked body stop.
+            foreach (var body in stopped) body.velocity = Vector2.zero;
             foreach (var (a, b) in exited) Tell(a, b, "Exit");
         }
 

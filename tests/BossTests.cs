@@ -55,10 +55,11 @@ public class BossTests : Play
     }
 
     [Fact]
-    public void TheBossGoesThroughSpikeRocketAndStillModesFiresRocketsAndShakesTheCameraOnWalls()
+    public void TheBossGoesThroughSpikeRocketAndStillModesFiresRocketsAndShakesTheCameraOnWallsByItsSpeed()
     {
         IntoTheArena();
         var shaking = typeof(Camera_Movement).GetField("Lagi_shake", BindingFlags.NonPublic | BindingFlags.Instance);
+        var strength = typeof(Camera_Movement).GetField("shakeMagnitude", BindingFlags.NonPublic | BindingFlags.Instance);
         var camera = Find<Camera_Movement>();
         var modes = new HashSet<string>();
         bool rocketFlew = false, shookOnWall = false;
@@ -67,7 +68,7 @@ public class BossTests : Play
             Run("wait 1");
             modes.Add(fight.Mode_Apa);
             rocketFlew |= Object.FindObjectsOfType<Rudal_Script>().Any(r => r.apakah_boss && r.enabled && r.GetComponent<Rigidbody2D>().velocity.magnitude > 0);
-            shookOnWall |= fight.Mode_Apa == "Berduri" && (bool)shaking.GetValue(camera);
+            shookOnWall |= fight.Mode_Apa == "Berduri" && (bool)shaking.GetValue(camera) && (float)strength.GetValue(camera) > 1; // speed 100 gives 100/60
         }
         Assert.Superset(new HashSet<string> { "Berduri", "Roket", "Diam" }, modes);
         Assert.True(rocketFlew);

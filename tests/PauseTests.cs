@@ -4,6 +4,8 @@ using Xunit;
 
 public class PauseTests : Play
 {
+    static Rigidbody2D Body => Player.GetComponent<Rigidbody2D>();
+
     [Fact]
     public void EscapePausesResumeRestoresRestartReloadsAndMenuGoesBack()
     {
@@ -28,5 +30,21 @@ public class PauseTests : Play
 
         Run("click Pause", "click Menu", "wait 1");
         Assert.Equal("Menu", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void ResumeLeavesTheFlyingPlayersVelocityAsItWas()
+    {
+        StartGame();
+        ClearEnemies();
+        Launch(-200, -200);
+        Run("wait 10");
+        for (int i = 0; i < 2; i++)
+        {
+            Run("click Pause");
+            var velocity = Body.velocity;
+            Run("wait 5", "click Resume");
+            Assert.Equal(velocity, Body.velocity);
+        }
     }
 }
