@@ -128,6 +128,7 @@ public class Button_script : MonoBehaviour
 
     public void Balik_Ke_Menu()
     {
+        gm.BalikNormal();
         // Assumes the menu scene sits at the build index just before the current scene.
         SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex - 1);
     }

@@ -809,7 +809,7 @@ public class GameManager : MonoBehaviour
                         cam.orthographicSize -= 50 * Time.deltaTime;
                     }
 
-                    OnDrag();
+                    if (!PauseGame) OnDrag();
                 }
                 else
                 {

@@ -7,7 +7,7 @@ public class PauseTests : Play
     static Rigidbody2D Body => Player.GetComponent<Rigidbody2D>();
 
     [Fact]
-    public void EscapePausesResumeRestoresRestartReloadsAndMenuGoesBack()
+    public void EscapePausesResumeRestoresRestartReloadsAndMenuGoesBackInNormalTime()
     {
         StartGame();
         Run("key Escape", "wait 1");
@@ -30,6 +30,11 @@ public class PauseTests : Play
 
         Run("click Pause", "click Menu", "wait 1");
         Assert.Equal("Menu", SceneManager.GetActiveScene().name);
+        Assert.Equal(1, Time.timeScale);
+        var character = GameObject.Find("Karakter").transform;
+        var turned = character.rotation;
+        Run("wait 5");
+        Assert.NotEqual(turned, character.rotation);
     }
 
     [Fact]
@@ -46,5 +51,18 @@ public class PauseTests : Play
             Run("wait 5", "click Resume");
             Assert.Equal(velocity, Body.velocity);
         }
+    }
+
+    [Fact]
+    public void EscapeWhileAimingStopsTimeAndThePlayerUntilResume()
+    {
+        StartGame();
+        Run("down 960 540", "wait 2", "move 760 340", "wait 5", "key Escape", "wait 1");
+        Assert.Equal(0, Time.timeScale);
+        var position = Player.transform.position;
+        Run("wait 30");
+        Assert.Equal(position, Player.transform.position);
+        Run("click Resume", "wait 1");
+        Assert.Equal(1, Time.timeScale);
     }
 }
