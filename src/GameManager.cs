@@ -870,6 +870,7 @@ public class GameManager : MonoBehaviour
                 if (waktu_bonus_habis <= 0)
                 {
                     Bonus_Text.text = "1X";
+                    berapa_bonus = 1;
                     waktu_bonus_habis = 3;
                 }
                 

@@ -4,9 +4,9 @@ using Xunit;
 public class EnemyTests : Play
 {
     [Fact]
-    public void HittingAnEnemyScoresComboTimesValuePaysHealsAndTheComboTextFallsBack()
+    public void HittingAnEnemyScoresComboTimesValuePaysHealsAndTheComboFallsBack()
     {
-        StartGame();
+        StartGame(("Max Combo", 1));
         LaunchInto(0);
 
         var shown = Show();
@@ -18,6 +18,10 @@ public class EnemyTests : Play
 
         Run("wait 200");
         Assert.Contains("Bonus: 1X", Show());
+        LaunchInto(0);
+        shown = Show();
+        Assert.Contains("Bonus: 2X", shown);
+        Assert.Contains("Score: SCORE: 400", shown);
     }
 
     [Fact]
