@@ -75,6 +75,7 @@ public class Beli_Button : MonoBehaviour
                         item.Value.Level++;
                         // Saved under the item's own key, which must match what GameManager loads.
                         PlayerPrefs.SetInt(item.Key, item.Value.Level);
+                        if (Beli_apa == "Auto Mantul") bb.durasi_boost = 5 + (item.Value.Level * 1.5f);
 
                         // Hides a visible cooldown overlay once the upgrade is bought.
                         if (Beli_apa == "Auto Mantul" && gm.Boost_Pemakaian.transform.GetChild(0).gameObject.activeSelf == true)

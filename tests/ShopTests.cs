@@ -41,6 +41,18 @@ public class ShopTests : Play
     }
 
     [Fact]
+    public void AnAutoMantulLevelBoughtDuringPlayLengthensTheNextBoost()
+    {
+        StartGame(("Uang", 20000));
+        EnterShop();
+        Run("click Auto Mantul", "click Beli", "click Keluar", "wait 1");
+        float clicked = Time.time;
+        Run("click Boost");
+        WaitFor(() => !Boost_Button.LagiBoost, 60 * 8);
+        Assert.InRange(Time.time - clicked, 6.45f, 6.6f);
+    }
+
+    [Fact]
     public void EachOneTimeItemIsBoughtOnceShowsKehabisanAndIsSaved()
     {
         StartGame(("Uang", 19_675_000));
