@@ -23,7 +23,7 @@ public class AimTests : Play
 
         float before = Gm.berapaHp;
         Run("up", "wait 1");
-        var velocity = Player.GetComponent<Rigidbody2D>().velocity;
+        var velocity = Body.velocity;
         Assert.True(velocity.x > 0 && velocity.y > 0);
         Assert.Equal(GameManager.force.x, velocity.x, 3);
         Assert.Equal(System.Math.Max(0, before - 100), Gm.berapaHp, 3);
@@ -56,10 +56,10 @@ public class AimTests : Play
         Launch(0, -100);
         Run("wait 3");
         Assert.Equal(0, Gm.berapaHp);
-        var velocity = Player.GetComponent<Rigidbody2D>().velocity;
+        var velocity = Body.velocity;
         Launch(0, -300);
         Assert.False(GameManager.apakah_tekan);
         Assert.Equal(1f, Time.timeScale);
-        Assert.True(Player.GetComponent<Rigidbody2D>().velocity.y < velocity.y);
+        Assert.True(Body.velocity.y < velocity.y);
     }
 }

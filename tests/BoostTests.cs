@@ -3,8 +3,6 @@ using Xunit;
 
 public class BoostTests : Play
 {
-    static Rigidbody2D Body => Player.GetComponent<Rigidbody2D>();
-
     [Fact]
     public void BoostFliesAtThirtyTowardTheNearestEnemyWithoutGravityThenEndsAndCoolsDown()
     {

@@ -73,6 +73,6 @@ public class EnemyTests : Play
         StartGame();
         LaunchInto(7);
         Assert.Equal(0, Gm.berapaHp);
-        Assert.Equal(Vector2.zero, Player.GetComponent<Rigidbody2D>().velocity);
+        Assert.Equal(Vector2.zero, Body.velocity);
     }
 }

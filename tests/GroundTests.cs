@@ -17,7 +17,7 @@ public class GroundTests : Play
         Launch(-220, -220, 40);
         Run("wait 200");
         Assert.Equal(Gm.Teleport_Spawn.transform.position.x, Player.transform.position.x);
-        Assert.Equal(Vector2.zero, Player.GetComponent<Rigidbody2D>().velocity);
+        Assert.Equal(Vector2.zero, Body.velocity);
 
         StartGame();
         Launch(146, -73);

@@ -4,8 +4,6 @@ using Xunit;
 
 public class PauseTests : Play
 {
-    static Rigidbody2D Body => Player.GetComponent<Rigidbody2D>();
-
     [Fact]
     public void EscapePausesResumeRestoresRestartReloadsAndMenuGoesBackInNormalTime()
     {

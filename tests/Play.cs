@@ -35,6 +35,7 @@ public abstract class Play
     protected static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
     protected static GameManager Gm => Find<GameManager>();
     protected static GameObject Player => GameObject.Find("Pemain");
+    protected static Rigidbody2D Body => Player.GetComponent<Rigidbody2D>();
 
     /// <summary>The game scene with these saved values, after the player has landed.</summary>
     protected void StartGame(params (string key, int value)[] saved)
