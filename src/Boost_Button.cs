@@ -45,13 +45,14 @@ public class Boost_Button : MonoBehaviour
                     boleh_boost = false;
                     boleh_kurang_boost = true;
                 }
-                // Indexing element 0 needs at least one enemy under "Musuh_".
                 Transform[] semua_musuh = new Transform[GameObject.Find("Musuh_").transform.childCount];
                 Transform attackTarget;
                 for (int i = 0; i < semua_musuh.Length; i++)
                 {
                     semua_musuh[i] = GameObject.Find("Musuh_").transform.GetChild(i);
                 }
+                // With no enemy under "Musuh_" the player keeps its course until the boost runs out.
+                if (semua_musuh.Length == 0) { db_boost = false; return; }
                 // The first enemy is the default target even if it is time-stopped; only
                 // replacements skip time-stopped ones.
                 attackTarget = semua_musuh[0];

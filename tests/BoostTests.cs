@@ -29,6 +29,19 @@ public class BoostTests : Play
     }
 
     [Fact]
+    public void WithNoEnemyLeftTheBoostRunsOutAndAFriendlyRocketFliesOnWithoutAnException()
+    {
+        StartGame(("Auto Mantul", 1));
+        ClearEnemies();
+        var rocket = Object.Instantiate(Player.GetComponent<Pergerakan_Pemain>().Rudal_baik, new Vector3(0, 5, 0), Quaternion.identity);
+        rocket.GetComponent<Rudal_Script>().enabled = true;
+        Run("click Boost");
+        WaitFor(() => !Boost_Button.LagiBoost, 60 * 7);
+        Assert.Equal(1, Body.gravityScale);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
     public void ABoostingPlayerPassesAThornyEnemyAndLives()
     {
         StartGame(("Auto Mantul", 1));
