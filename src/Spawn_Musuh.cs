@@ -22,7 +22,7 @@ public class Spawn_Musuh : MonoBehaviour
         distansi = Pemain.transform.position.x - 5f;
         distansi_yang_digunakan = distansi;
         distansi_kanan = Pemain.transform.position.x + 5f;
-        distansi_yang_digunakan_kanan = distansi;
+        distansi_yang_digunakan_kanan = distansi_kanan;
         foreach (int x in Kelangkaan) 
         {
             total += x;
