@@ -51,7 +51,8 @@ public class Boost_Button : MonoBehaviour
                 {
                     semua_musuh[i] = GameObject.Find("Musuh_").transform.GetChild(i);
                 }
-                // With no enemy under "Musuh_" the player keeps its course until the boost runs out.
+                // With no enemy under "Musuh_" the player keeps its course until the boost runs
+                // out.
                 if (semua_musuh.Length == 0) { db_boost = false; return; }
                 // The first enemy is the default target even if it is time-stopped; only
                 // replacements skip time-stopped ones.

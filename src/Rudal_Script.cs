@@ -55,8 +55,9 @@ public class Rudal_Script : MonoBehaviour
             {   
                 if(!gm.ApakahLagiLawanBoss)
                 {
-                    // Targets the nearest child of Musuh_, and keeps its course while there is none. It
-                    // starts from the first child and switches only to one strictly closer.
+                    // Targets the nearest child of Musuh_, and keeps its course while there is
+                    // none. It starts from the first child and switches only to one strictly
+                    // closer.
                     Transform[] musuh = new Transform[GameObject.Find("Musuh_").transform.childCount];
                     for(int i = 0;i<musuh.Length;i++) { musuh[i] = GameObject.Find("Musuh_").transform.GetChild(i); }
                     if(musuh.Length == 0) return;
