@@ -268,7 +268,7 @@ public class Boss_Bulat_Trigger : MonoBehaviour
         }
     }
 
-    IEnumerator ga()
+    IEnumerator Hilangkan_Duri()
     {
         // Shrinks toward 0.5 but stops at 0.7, then hides the spikes.
         while (Boss_Duri.transform.localScale.x > 0.7f)
@@ -330,15 +330,15 @@ public class Boss_Bulat_Trigger : MonoBehaviour
 
             yield return new WaitForSeconds(0.5f);
 
-            GameObject fasdfa = Instantiate(Rudal, Boss_Bulat.transform.position, Quaternion.identity);
+            GameObject rudalnya = Instantiate(Rudal, Boss_Bulat.transform.position, Quaternion.identity);
             // Parented to the boss so an unarmed missile moves with it.
-            fasdfa.transform.parent = Boss_Bulat.transform;
+            rudalnya.transform.parent = Boss_Bulat.transform;
 
             yield return new WaitForSeconds(0.7f);
-            if (fasdfa != null)
+            if (rudalnya != null)
             {
-                fasdfa.GetComponent<Rudal_Script>().enabled = true;
-                fasdfa.GetComponent<Rudal_Script>().apakah_boss = true;
+                rudalnya.GetComponent<Rudal_Script>().enabled = true;
+                rudalnya.GetComponent<Rudal_Script>().apakah_boss = true;
             }
             berapa++;
         }
@@ -362,7 +362,7 @@ public class Boss_Bulat_Trigger : MonoBehaviour
         // Must be checked before Mode_Apa is overwritten below.
         if (Mode_Apa == "Berduri")
         {
-            StartCoroutine(ga());
+            StartCoroutine(Hilangkan_Duri());
         }
         StartCoroutine(Ganti_Warna(new Color32(221, 32, 32, 255)));
         Mode_Apa = "Diam";
