@@ -47,7 +47,7 @@ public class Beli_Button : MonoBehaviour
             // When levels remain, this shows the price of the next level.
             Kumpulan_Level.transform.parent.Find("Harga").GetComponent<Text>().text = (level >= maxLevel) ? "Kehabisan" : gm.StatusLevel[Beli_apa].Harga[level].ToString() + "$";
             Kumpulan_Level.transform.parent.Find("Habis").gameObject.SetActive((level >= maxLevel) ? true : false);
-            cm.NganuShake(0.2f, 0.1f, 1f);
+            cm.Shake(0.2f, 0.1f, 1f);
 
             return true;
         }
@@ -126,14 +126,14 @@ public class Beli_Button : MonoBehaviour
 
             gm.StatusTanpaLevel[NamaBarang].SudahBeli = true;
             PlayerPrefs.SetInt(NamaBarang, 1);
-            cm.NganuShake(0.2f, 0.1f, 1f);
+            cm.Shake(0.2f, 0.1f, 1f);
             return true;
         }
         return false;
     }
     IEnumerator uang_tidak_cukup()
     {
-        cm.NganuShake(0.2f, 0.1f, 1f);
+        cm.Shake(0.2f, 0.1f, 1f);
         // Skips the popup if it is already showing, so presses don't stack.
         if (!uang_tidak_Cukup_GO.activeInHierarchy)
         {

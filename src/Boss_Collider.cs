@@ -21,7 +21,7 @@ public class Boss_Collider : MonoBehaviour
         if (collision.gameObject.name.Contains("dinding") && bbt.Mode_Apa == "Berduri")
         {
             // A speed of 60 gives strength 1; the 100-unit launch gives about 1.67.
-            cm.NganuShake(0.35f, bbt.Boss_RB.velocity.magnitude / 60f, 1f);
+            cm.Shake(0.35f, bbt.Boss_RB.velocity.magnitude / 60f, 1f);
         }
     }
 }

@@ -32,7 +32,7 @@ public class Camera_Movement : MonoBehaviour
         {
             if (shakeDurasi > 0)
             {
-                transform.localPosition += Random.insideUnitSphere * shakeMagnitude; ;
+                transform.localPosition += Random.insideUnitSphere * shakeMagnitude;
                 // Pins z at -20 so the random sphere offset never moves the camera in depth.
                 transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y, -20);
 
@@ -61,7 +61,7 @@ public class Camera_Movement : MonoBehaviour
         }
     }
 
-    public void NganuShake(float shakeDur = 0.2f, float shakeMag = 0.1f, float dampSpeed = 1f)
+    public void Shake(float shakeDur = 0.2f, float shakeMag = 0.1f, float dampSpeed = 1f)
     {
         // A shake already running is not restarted or changed by a new request.
         if(!Lagi_shake)

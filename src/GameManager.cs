@@ -456,7 +456,7 @@ public class GameManager : MonoBehaviour
                 // The blend factor grows with elapsed time, so the change speeds up. It reaches 1
                 // after 10 s of game time.
                 pp.lensDistortion.intensity.value = Mathf.Lerp(pp.lensDistortion.intensity.value, -70, (Time.time - time_dulu)  * 0.1f);
-                cm.NganuShake(0.5f, 0.5f, 1f);
+                cm.Shake(0.5f, 0.5f, 1f);
                 yield return null;
             }
 
@@ -468,7 +468,7 @@ public class GameManager : MonoBehaviour
         while (pp.lensDistortion.intensity.value < -26)
             {
             pp.lensDistortion.intensity.value = Mathf.Lerp(pp.lensDistortion.intensity.value, 25, (Time.time - time_dulu) * 0.1f);
-                cm.NganuShake(0.5f, 0.5f, 1f);
+                cm.Shake(0.5f, 0.5f, 1f);
             yield return null;
         }
         

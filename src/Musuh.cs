@@ -118,7 +118,7 @@ public class Musuh : MonoBehaviour
             // Coin enemies play clip 4; every other kill plays clip 1.
             if(Koin == true || Koin_Kecil == true) { pm.audioSource.clip = pm.audioclip[4]; } else { pm.audioSource.clip = pm.audioclip[1]; }
             pm.audioSource.Play();
-            camera_move.NganuShake(0.2f, 0.1f, 1f);
+            camera_move.Shake(0.2f, 0.1f, 1f);
             // Dijalanin waktu musuhnya mati.
             gm.berapa_bunuh++;
             // Destroy takes effect at the end of the frame, so the next line still runs.
@@ -142,7 +142,7 @@ public class Musuh : MonoBehaviour
         var hApusKematian = efekKematian.GetComponent<ParticleSystem>();
         var hApusMainKematian = hApusKematian.main;
         hApusMainKematian.startColor = sr.color;
-        camera_move.NganuShake(0.2f, 0.1f, 1f);
+        camera_move.Shake(0.2f, 0.1f, 1f);
         // Dijalanin waktu musuhnya mati.
         gm.berapa_bunuh++;
         Destroy(gameObject);
