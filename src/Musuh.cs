@@ -87,11 +87,11 @@ public class Musuh : MonoBehaviour
 
             var efekKematian = Instantiate(Effect_Kematian, transform.position, transform.rotation);
             gm.TambahinScore(berapa_score,Koin,Koin_Kecil,Penyembuh,Hitam);
-            var hApusKematian = efekKematian.GetComponent<ParticleSystem>();
-            var hApusMainKematian = hApusKematian.main;
-            var trailsKematian = hApusKematian.trails;
+            var partikelKematian = efekKematian.GetComponent<ParticleSystem>();
+            var mainKematian = partikelKematian.main;
+            var trailsKematian = partikelKematian.trails;
             // The death particles take the enemy's sprite colour.
-            hApusMainKematian.startColor = sr.color;
+            mainKematian.startColor = sr.color;
             trailsKematian.colorOverLifetime = sr.color;
             trailsKematian.colorOverTrail = sr.color;
 
@@ -139,9 +139,9 @@ public class Musuh : MonoBehaviour
     {
         var efekKematian = Instantiate(Effect_Kematian, transform.position, transform.rotation);
         gm.TambahinScore(berapa_score,false,false,false,false);
-        var hApusKematian = efekKematian.GetComponent<ParticleSystem>();
-        var hApusMainKematian = hApusKematian.main;
-        hApusMainKematian.startColor = sr.color;
+        var partikelKematian = efekKematian.GetComponent<ParticleSystem>();
+        var mainKematian = partikelKematian.main;
+        mainKematian.startColor = sr.color;
         camera_move.Shake(0.2f, 0.1f, 1f);
         // Dijalanin waktu musuhnya mati.
         gm.berapa_bunuh++;
