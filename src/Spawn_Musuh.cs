@@ -61,7 +61,7 @@ public class Spawn_Musuh : MonoBehaviour
         // |a − b| of two uniform values leans toward 0. It is scaled by 103 and shifted by −2, so
         // heights run from −2 to 100, mostly low. For example, a = 0.5 and b = 0.1 give floor(0.4
         // × 103 − 2) = 39.
-        var randomPosition = Mathf.Floor(Mathf.Abs(Random.Range(0f,1f) - Random.Range(0f,1f)) * (51.5f * 2) + (((51.5f * 2) - 2) - (51.5f * 2)));
+        var randomPosition = Mathf.Floor(Mathf.Abs(Random.Range(0f,1f) - Random.Range(0f,1f)) * 103f - 2f);
         Vector2 Posisi_Musuh = new Vector2(kanan_atau_kiri == "kiri" ? distansi : distansi_kanan, randomPosition);
         var x = Instantiate(Musuh_Yang_akan_dikeluarin,Posisi_Musuh,Quaternion.identity);
         x.transform.SetParent(GameObject.Find("Musuh_").transform);
