@@ -381,7 +381,7 @@ public class GameManager : MonoBehaviour
     #region Custom Function
 
     #region Animasi dan Aktifasi UI
-    public System.Collections.IEnumerator AnimasiText(string Teks)
+    public IEnumerator AnimasiText(string Teks)
     {
         // While one message is still typing or showing, new calls are dropped instead of queued.
         if (!CD_animasi)
@@ -731,7 +731,7 @@ public class GameManager : MonoBehaviour
         if (Lerp_EXP_bar)
         {
 
-            Level_bar_frame.transform.GetChild(1).localScale = Vector3.Lerp(Level_bar_frame.transform.GetChild(1).localScale, new Vector3((float)exp / max_exp, (float)0.1187857, 1), 1 * Time.deltaTime);
+            Level_bar_frame.transform.GetChild(1).localScale = Vector3.Lerp(Level_bar_frame.transform.GetChild(1).localScale, new Vector3((float)exp / max_exp, 0.1187857f, 1), 1 * Time.deltaTime);
 
             // The bar stops lerping only when the scale matches exactly. Until then it keeps
             // running every frame.
