@@ -1120,7 +1120,7 @@ public class GameManager : MonoBehaviour
         Time.timeScale = SlowdownFactor;
         // Scaling the physics step with timeScale keeps the same number of physics steps per real
         // second. For example, 0.05 × 0.02 gives 0.001.
-        Time.fixedDeltaTime = Time.timeScale * 0.02f;
+        Time.fixedDeltaTime = Time.timeScale * NormalFixedDeltatime;
     }
 
     public void BalikNormal()
