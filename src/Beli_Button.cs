@@ -46,7 +46,7 @@ public class Beli_Button : MonoBehaviour
 
             // When levels remain, this shows the price of the next level.
             Kumpulan_Level.transform.parent.Find("Harga").GetComponent<Text>().text = (level >= maxLevel) ? "Kehabisan" : gm.StatusLevel[Beli_apa].Harga[level].ToString() + "$";
-            Kumpulan_Level.transform.parent.Find("Habis").gameObject.SetActive((level >= maxLevel) ? true : false);
+            Kumpulan_Level.transform.parent.Find("Habis").gameObject.SetActive(level >= maxLevel);
             cm.Shake(0.2f, 0.1f, 1f);
 
             return true;

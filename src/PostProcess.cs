@@ -27,7 +27,7 @@ public class PostProcess: MonoBehaviour
         if(slider != null) {slider.value = Suara_Volume;}
         // Missing keys read as 0, so on a first run lens distortion is off and bloom intensity is
         // 0.
-        lensDistortion.enabled.value = PlayerPrefs.GetInt("lensEnabled") == 0 ? false : true;
+        lensDistortion.enabled.value = PlayerPrefs.GetInt("lensEnabled") != 0;
         bloom.intensity.value = PlayerPrefs.GetInt("bloomIntensity");
     }
 
