@@ -80,8 +80,7 @@ public class Boost_Button : MonoBehaviour
                     cd_boost -= 1 * Time.deltaTime;
                     // The overlay's height shrinks from full to empty as the cooldown runs out,
                     // e.g. 15 s left is 0.5.
-                    var calculateScale = cd_boost / max_cd_boost;
-                    gm.Boost_Pemakaian.transform.GetChild(0).localScale = new Vector3(1, calculateScale, 1);
+                    gm.Boost_Pemakaian.transform.GetChild(0).localScale = new Vector3(1, cd_boost / max_cd_boost, 1);
 
                 }
                 else
