@@ -41,9 +41,7 @@ public class Rudal_Script : MonoBehaviour
                     if(!gm.TimeStop)
                     {
                         arah = (pemain.transform.position - transform.position).normalized;
-                        Vector3 dif = (pemain.transform.position - transform.position);
-                        dif.Normalize();
-                        float rotationZ = Mathf.Atan2(dif.y, dif.x) * Mathf.Rad2Deg;
+                        float rotationZ = Mathf.Atan2(arah.y, arah.x) * Mathf.Rad2Deg;
                         // The sprite points along +Y, hence 90 degrees less than the Atan2 angle.
                         transform.rotation = Quaternion.Euler(0f, 0f, rotationZ - 90f);
                         // Re-aimed every frame at a fixed 8 units per second.
@@ -72,9 +70,7 @@ public class Rudal_Script : MonoBehaviour
                         }
                     }
                         arah = (arahMusuh.position - transform.position).normalized;
-                        Vector3 dif = (arahMusuh.position - transform.position);
-                        dif.Normalize();
-                        float rotationZ = Mathf.Atan2(dif.y, dif.x) * Mathf.Rad2Deg;
+                        float rotationZ = Mathf.Atan2(arah.y, arah.x) * Mathf.Rad2Deg;
                         transform.rotation = Quaternion.Euler(0f, 0f, rotationZ - 90f);
                         // Int Random.Range(12,16) gives 12 to 15, drawn separately per axis, so
                         // speed and heading jitter slightly each frame.
@@ -85,9 +81,7 @@ public class Rudal_Script : MonoBehaviour
                         // In a boss fight, friendly rockets home on blt.Boss_Bulat at 8 units per
                         // second.
                         arah = (blt.Boss_Bulat.transform.position - transform.position).normalized;
-                        Vector3 dif = (blt.Boss_Bulat.transform.position - transform.position);
-                        dif.Normalize();
-                        float rotationZ = Mathf.Atan2(dif.y, dif.x) * Mathf.Rad2Deg;
+                        float rotationZ = Mathf.Atan2(arah.y, arah.x) * Mathf.Rad2Deg;
                         transform.rotation = Quaternion.Euler(0f, 0f, rotationZ - 90f);
                         rb.velocity = new Vector2(arah.x * 8, arah.y * 8);
                     }
