@@ -19,8 +19,7 @@ public class PemberianSkillClass
     }
     public int Max { get; set; }
     /// <summary>
-    /// Price list, presumably indexed by level; the shown code does not check its length against
-    /// Max.
+    /// Price list indexed by level; its length is not checked against Max.
     /// </summary>
     public int[] Harga { get; set; }
 }
