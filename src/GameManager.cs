@@ -864,7 +864,7 @@ public class GameManager : MonoBehaviour
 
             #region (Combo)
 
-            if(System.Convert.ToInt32(Bonus_Text.text.TrimEnd('X')) != 1 && System.Convert.ToInt32(Bonus_Text.text.TrimEnd('X')) != Combo_Status)
+            if(berapa_bonus != 1 && berapa_bonus != Combo_Status)
             {
                 waktu_bonus_habis -= 1 * Time.deltaTime;
                 if (waktu_bonus_habis <= 0)
